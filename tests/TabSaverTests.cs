@@ -128,6 +128,7 @@ namespace TabSaver.Tests
 			Assert.Contains(new Guid(global::TabSaver.TabSaver.PLUGIN_GUID), Keys(HOSTS_KEY));
 			Assert.Empty(controls.Except(Keys(EXTENSIONS_KEY)));
 
+			global::SpicIE.Host.HostInstance = null;
 			BrowserWindow window = Open(twoTabs);
 			Assert.NotNull(global::SpicIE.Host.HostInstance as global::TabSaver.TabSaver);
 			Assert.Equal(new[] { "Quick Load saved Tabs", "Quick Save Open Tabs" }, Texts(Toolbar(window)));
