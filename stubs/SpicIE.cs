@@ -15,8 +15,8 @@ namespace SpicIE
 
 	public abstract class Host
 	{
-		internal const string HOSTS_KEY = @"Software\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects";
-		internal const string EXTENSIONS_KEY = @"Software\Microsoft\Internet Explorer\Extensions";
+		public const string HOSTS_KEY = @"Software\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects";
+		public const string EXTENSIONS_KEY = @"Software\Microsoft\Internet Explorer\Extensions";
 
 		public static Host HostInstance;
 		public static readonly TraceSource TraceSink = new TraceSource("SpicIE");

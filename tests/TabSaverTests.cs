@@ -16,8 +16,6 @@ namespace TabSaver.Tests
 	/// </summary>
 	public class TabSaverTests : IDisposable
 	{
-		const string HOSTS_KEY = @"Software\Microsoft\Windows\CurrentVersion\Explorer\Browser Helper Objects";
-		const string EXTENSIONS_KEY = @"Software\Microsoft\Internet Explorer\Extensions";
 		static readonly string addIn = typeof(global::TabSaver.TabSaver).Assembly.Location;
 		static readonly string ieTabs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "IETabs");
 		static readonly string quickTabs = Path.Combine(ieTabs, "quicktabs.tab");
@@ -125,8 +123,8 @@ namespace TabSaver.Tests
 		{
 			Guid[] controls = { new Guid("ABCC7D2D-9A4C-4c9a-9BD4-CC4815B28EEE"), new Guid("ABCC7D2D-9A4C-4c9a-9BD4-CC4815B28444"),
 				new Guid("BAAC7D2D-104C-4c9a-9BD4-CC4815B229AA"), new Guid("BAAC7D2D-9A4C-4c9a-9BD4-CC4815B129FF") };
-			Assert.Contains(new Guid(global::TabSaver.TabSaver.PLUGIN_GUID), Keys(HOSTS_KEY));
-			Assert.Empty(controls.Except(Keys(EXTENSIONS_KEY)));
+			Assert.Contains(new Guid(global::TabSaver.TabSaver.PLUGIN_GUID), Keys(global::SpicIE.Host.HOSTS_KEY));
+			Assert.Empty(controls.Except(Keys(global::SpicIE.Host.EXTENSIONS_KEY)));
 
 			global::SpicIE.Host.HostInstance = null;
 			BrowserWindow window = Open(twoTabs);
@@ -135,8 +133,8 @@ namespace TabSaver.Tests
 			Assert.Equal(new[] { "Load saved Tabs...", "Quick Load saved Tabs", "Quick Save Open Tabs", "Save open Tabs..." }, Texts(ToolsMenu(window)));
 
 			Program.Main(new[] { "/regasm", "/u", addIn });
-			Assert.DoesNotContain(new Guid(global::TabSaver.TabSaver.PLUGIN_GUID), Keys(HOSTS_KEY));
-			Assert.Empty(controls.Intersect(Keys(EXTENSIONS_KEY)));
+			Assert.DoesNotContain(new Guid(global::TabSaver.TabSaver.PLUGIN_GUID), Keys(global::SpicIE.Host.HOSTS_KEY));
+			Assert.Empty(controls.Intersect(Keys(global::SpicIE.Host.EXTENSIONS_KEY)));
 		}
 
 		[Fact]
