@@ -44,7 +44,6 @@ namespace TabSaver
 				try
 				{
 					//Create Needed Objects
-                    IEAccessibleTabs.IEAccessible IEAT = new IEAccessibleTabs.IEAccessible();
                     System.Windows.Forms.OpenFileDialog OpenFileDialog = new System.Windows.Forms.OpenFileDialog();
 
 					//Get Information

@@ -45,9 +45,6 @@ namespace TabSaver
 		    try
 		    {
 
-		        //Create Needed Objects
-                IEAccessibleTabs.IEAccessible IEAT = new IEAccessibleTabs.IEAccessible();
-
                 
                 // A missing file or folder throws an IOException subtype here, and the first catch
                 // turns that into the "no tabs" notice.
