@@ -62,7 +62,7 @@ namespace TabSaver
 						objSR = new StreamReader(OpenFileDialog.FileName);
 	
 						String sTemp;
-						object objFlag = 2048;
+						object objFlag = (int)SHDocVw.BrowserNavConstants.navOpenInNewTab;
 						object objNull = null; 
 						object URL = "about:blank";
 

@@ -53,7 +53,7 @@ namespace TabSaver
 				
 					
 				String sTemp;
-                object objFlag = 2048;
+                object objFlag = (int)SHDocVw.BrowserNavConstants.navOpenInNewTab;
                 object objNull = null;
                 object URL = "about:blank";
 

@@ -12,6 +12,11 @@ using SpicIE.Common;
 
 namespace SHDocVw
 {
+	public enum BrowserNavConstants
+	{
+		navOpenInNewTab = 2048
+	}//end enum BrowserNavConstants
+
 	public interface IWebBrowser2
 	{
 		int HWND { get; }
@@ -38,8 +43,6 @@ namespace SHDocVw
 
 	public class BrowserWindow : System.Windows.Forms.Form, IWebBrowser2
 	{
-		const int navOpenInNewTab = 2048;
-
 		[DllImport("user32.dll")]
 		static extern bool SetForegroundWindow(IntPtr hWnd);
 
@@ -139,7 +142,7 @@ namespace SHDocVw
 
 		public void Navigate2(ref object URL, ref object Flags, ref object TargetFrameName, ref object PostData, ref object Headers)
 		{
-			if (Flags is int && (int)Flags == navOpenInNewTab || tabs.SelectedTab == null)
+			if (Flags is int && (int)Flags == (int)BrowserNavConstants.navOpenInNewTab || tabs.SelectedTab == null)
 				tabs.TabPages.Add(new System.Windows.Forms.TabPage((string)URL));
 			else
 				tabs.SelectedTab.Text = (string)URL;
