@@ -63,9 +63,9 @@ namespace TabSaver
 						objSW = new StreamWriter(SaveFileDialog.FileName);
 						
                         //Save TabURL's
-                        foreach (string tabs in IEAT.GetTabURLs(GetForegroundWindow()))
+                        foreach (string tabURL in IEAT.GetTabURLs(GetForegroundWindow()))
                         {
-                            objSW.WriteLine(tabs);
+                            objSW.WriteLine(tabURL);
                         }
 
 						//Flush the stream

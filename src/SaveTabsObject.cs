@@ -60,9 +60,9 @@ namespace TabSaver
 						+ Path.DirectorySeparatorChar + "quicktabs.tab");
 
                     //Save TabURL's
-                    foreach (string tabs in IEAT.GetTabURLs(GetForegroundWindow()))
+                    foreach (string tabURL in IEAT.GetTabURLs(GetForegroundWindow()))
                     {
-                        objSW.WriteLine(tabs);
+                        objSW.WriteLine(tabURL);
                     }
 
 					//Flush the stream
